@@ -1,0 +1,23 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using Zalrador.Core.Data.Models;
+
+namespace Zalrador.Core.Data.Mapping
+{
+    /// <summary>
+    /// Mapping class
+    /// </summary>
+    public class FormLeadMap : IEntityTypeConfiguration<FormLead>
+    {
+        /// <summary>
+        /// Configure EF
+        /// </summary>
+        /// <param name="builder">Entity builder</param>
+        public void Configure(EntityTypeBuilder<FormLead> builder)
+        {
+            builder.ToTable("FormLeads");
+            builder.HasKey(item => item.ID);
+            builder.Property(item => item.ID).ValueGeneratedOnAdd();
+        }
+    }
+}

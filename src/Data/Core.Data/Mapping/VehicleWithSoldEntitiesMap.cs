@@ -1,0 +1,15 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using Zalrador.Core.Data.Models;
+
+namespace Zalrador.Core.Data.Mapping
+{
+    public class VehicleWithSoldEntitiesMap : VehicleMapBase, IEntityTypeConfiguration<Vehicle>
+    {
+        public void Configure(EntityTypeBuilder<Vehicle> builder)
+        {
+            builder.ToTable("LISTAVETTURE");
+            ConfigureBase(builder);
+        }
+    }
+}

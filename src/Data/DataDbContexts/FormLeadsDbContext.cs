@@ -1,0 +1,25 @@
+using Microsoft.EntityFrameworkCore;
+using Zalrador.Core.Data.Mapping;
+using Zalrador.Core.Data.Models;
+
+namespace Zalrador.Core.Data.DataDbContexts
+{
+    public class FormLeadsDbContext : DbContext
+    {
+
+        public DbSet<FormLead> FormLeads { get; set; }
+
+        public FormLeadsDbContext(DbContextOptions<FormLeadsDbContext> options)
+            : base(options)
+        {
+        }
+
+        protected override void OnModelCreating(ModelBuilder modelBuilder)
+        {
+            base.OnModelCreating(modelBuilder);
+
+            modelBuilder.ApplyConfiguration(new FormLeadMap());
+
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Zalrador.Core.Data.Interfaces
+{
+    public interface IMotorCyclesBookingProvider
+    {
+        bool BookVehicle(long IDVehicle);
+    }
+
+}

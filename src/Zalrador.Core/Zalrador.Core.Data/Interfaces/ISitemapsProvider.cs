@@ -1,0 +1,9 @@
+using Zalrador.Core.Data.Models;
+
+namespace Zalrador.Core.Data.Interfaces
+{
+    public interface ISitemapsProvider
+    {
+        SitemapModel GetSitemap(int CodConc);
+    }
+}
