@@ -3,6 +3,7 @@ using System.IO;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
+using System.Xml.Linq;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
 
@@ -372,14 +373,18 @@ namespace Zalrador.Core.Data.IdeaFordModels
 
         private string Value { get; set; }
 
+        private static readonly TipoOptional _pagamento = new TipoOptional("1");
+
+        private static readonly TipoOptional _pacchetto = new TipoOptional("P");
+
         public static TipoOptional Pagamento
         {
-            get { return new TipoOptional("1"); }
+            get { return _pagamento; }
         }
 
         public static TipoOptional Pacchetto
         {
-            get { return new TipoOptional("P"); }
+            get { return _pacchetto; }
         }
     }
 

@@ -61,5 +61,47 @@ namespace Zalrador.Core.Data.Providers
         {
             return db.InfocarSpecSheets.Where(s => s.VersionCode == versionCode).ToList();
         }
+        public InfocarFamilies[] GetAllFamilies()
+        {
+            return GetFamilies(db.InfocarSpecSheets);
+        }
+        public InfocarFamilies[] GetFamily(int makeCode, string type = "")
+        {
+            return GetFamilies(GetMakeSpecSheets(makeCode, type).Where(s => s.RegistrationEndN == 0));
+        }
+        public InfocarFamilies[] GetFamilyOldModelsIncluded(int makeCode, string type = "")
+        {
+            return GetFamilies(GetMakeSpecSheets(makeCode, type));
+        }
+        private IQueryable<InfocarSpecSheet> GetMakeSpecSheets(int makeCode, string type)
+        {
+            IQueryable<InfocarSpecSheet> query = db.InfocarSpecSheets.Where(s => s.MakeCode == makeCode);
+            if (!string.IsNullOrWhiteSpace(type))
+            {
+                query = query.Where(s => s.VehicleKind == type);
+            }
+            return query;
+        }
+        private InfocarFamilies[] GetFamilies(IQueryable<InfocarSpecSheet> query)
+        {
+            return query.Select(s => new InfocarFamilies
+            {
+                MakeCode = (int)s.MakeCode,
+                MakeDescription = s.Make,
+                ModelGroup = s.ModelGroup,
+                ModelFamily = s.ModelFamily,
+                ModelCode = s.ModelCode,
+                BodyStyleCode = s.BodyStyleCode,
+                BodyStyleDescription = s.BodyStyleDescription,
+                YearXX = s.YearXX,
+                VersionCode = s.VersionCode,
+                RegistrationStartN = s.RegistrationStartN,
+                RegistrationEndN = s.RegistrationEndN,
+                Order = db.CarModels.Where(m => m.MakeDescription == s.Make && m.ModelGroupCode == s.ModelGroup).Select(m => m.Order).FirstOrDefault()
+            }).ToList()
+                .Distinct(new InfocarFamiliesComparer())
+                .OrderBy(f => f.Order).ThenBy(f => f.ModelGroup)
+                .ToArray();
+        }
     }
 }

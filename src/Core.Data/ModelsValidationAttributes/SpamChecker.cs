@@ -97,6 +97,11 @@ namespace Zalrador.Core.Data.ModelsValidationAttributes
         {
             this.BuildRegEx();
 
+            if (value == null)
+            {
+                return true;
+            }
+
             if (this._ignoreFields == null || this._ignoreFields.Count() == 0)
             {
                 return !value.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Any(fieldInfo => fieldInfo.FieldType == typeof(String) && (fieldInfo.GetValue(value) as String) != null && this._regex.IsMatch(fieldInfo.GetValue(value) as String));

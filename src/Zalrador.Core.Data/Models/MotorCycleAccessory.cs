@@ -1,4 +1,3 @@
-using Zalrador.Core.Data.Abstract;
 using System;
 
 namespace Zalrador.Core.Data.Models

@@ -125,8 +125,8 @@ namespace Zalrador.Core.Data.Providers
         }
         public void DeleteAllImages()
         {
-            _db.Database.ExecuteSqlCommand("delete from VehiclesImagesBlobs");
-            _db.Database.ExecuteSqlCommand("delete from VehiclesImages");
+            _db.Database.ExecuteSqlRaw("delete from VehiclesImagesBlobs");
+            _db.Database.ExecuteSqlRaw("delete from VehiclesImages");
         }
 
         public void DeleteAllVehicleImages(long IDVehicle)

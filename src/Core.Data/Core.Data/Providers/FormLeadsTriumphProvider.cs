@@ -60,9 +60,11 @@ namespace Zalrador.Core.Data.Providers
         public IList<FormLead> GetProcessingLeadsOlderThan(int minutes = 30, int take = 50)
         {
             return _db.FormLeads.AsNoTracking()
-                .Where(lead => lead.DeliveryStatus == 3 && DateTime.Now.Subtract(lead.RequestDate).TotalMinutes >= minutes)
+                .Where(lead => lead.DeliveryStatus == 3)
                 .Take(take)
-                .OrderBy(l => l.RequestDate).ToList();
+                .OrderBy(l => l.RequestDate).ToList()
+                .Where(lead => DateTime.Now.Subtract(lead.RequestDate).TotalMinutes >= minutes)
+                .ToList();
         }
 
         public int GetCountUndeliveredLeads()

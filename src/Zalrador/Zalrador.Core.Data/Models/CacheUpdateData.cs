@@ -1,7 +1,6 @@
 using System;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
-using Zalrador.Core.Data.Abstract;
 
 namespace Zalrador.Core.Data.Models
 {

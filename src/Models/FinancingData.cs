@@ -1,0 +1,6 @@
+namespace Zalrador.Core.Data.Models
+{
+    public class FinancingData
+    {
+    }
+}
