@@ -6,7 +6,7 @@ namespace Zalrador.Core.Data.IdeaFordModels
     [System.SerializableAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.xmlsoap.org/soap/envelope/", AnonymousType=true)]
-    [System.Xml.Serialization.XmlRootAttribute(Namespace="http://schemas.xmlsoap.org/soap/envelope/", IsNullable=false)]
+    [System.Xml.Serialization.XmlRootAttribute("Envelope", Namespace="http://schemas.xmlsoap.org/soap/envelope/", IsNullable=false)]
     public class EnvelopeRate {
         
         private EnvelopeRateBody bodyField;
