@@ -238,8 +238,6 @@ namespace SqlServerStandIn
                     switch (request.ReadByte())
                     {
                         case 0: return null;
-                        case 1: return (long)request.ReadByte();
-                        case 2: return (long)request.ReadInt16();
                         case 4: return (long)request.ReadInt32();
                         default: return request.ReadInt64();
                     }
