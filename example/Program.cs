@@ -83,6 +83,11 @@ namespace Zalrador.Core.Data.Example
                 images.StoreVehicleImage(42, 7, "front.jpg", 1, 0, new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 }, 800, 600, "image/jpeg");
                 Console.WriteLine($"Car 42 image 1: {BitConverter.ToString(images.GetVehicleImage(42, 1, 0))}, dealer 7 counts: {string.Join(", ", images.GetVehiclesImagesCount(7))}");
                 Console.WriteLine($"Motorcycle 1 booked: {new MotorCyclesBookingProvider(options).BookVehicle(1)}");
+
+                var motorCycleImagesContext = Context<MotorCycleImagesDbContext>("motorcycleimages.db");
+                motorCycleImagesContext.MotorCyclesImagesData.Add(new MotorCycleImageData { ImageOrder = 1, Image = new byte[] { 1 }, MimeType = "image/jpeg", LastUpdate = DateTime.Now, ImageLink = new MotorCycleImageLink { UIDVehicle = 1 } });
+                motorCycleImagesContext.SaveChanges();
+                Console.WriteLine($"Motorcycle 1 images: {new MotorCyclesImagesProvider(options, motorCycleImagesContext).GetVehicleImagesCount(1)}");
             }
 
             var vehiclesContext = Context<VehiclesDbContext>("vehicles.db");
