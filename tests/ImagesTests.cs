@@ -34,6 +34,10 @@ namespace Zalrador.Core.Data.Tests
                 Assert.Equal(stored.IDImage, changed.IDImage);
                 Assert.Equal(("new.png", 8, 10, 20, "image/png", 0), (changed.ImageName, changed.IDDealer, changed.Width, changed.Height, changed.MimeType, changed.SizeKB));
                 Assert.Equal(new byte[] { 1, 2 }, db.Create<ImagesDbContext>().VehicleImagesBlob.Single().Image);
+                Assert.Equal(BitConverter.ToString(System.Security.Cryptography.SHA256.HashData(new byte[] { 1, 2 })), changed.ImageHash);
+                new VehiclesImagesProvider(NoServer, db.Create<ImagesDbContext>()).StoreVehicleImage(42, 8, "same.png", 1, 0, new byte[] { 1, 2 }, 10, 20, "image/png");
+                VehicleImageData same = provider.GetVehicleImageInfo(42, 1, 0);
+                Assert.Equal(("new.png", changed.LastUpdate), (same.ImageName, same.LastUpdate));
                 Assert.Null(provider.GetVehicleImageInfo(42, 1, 1));
             }
         }

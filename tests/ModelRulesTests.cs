@@ -107,8 +107,10 @@ namespace Zalrador.Core.Data.Tests
             VehicleFactoryKey plainKey = twin.GetFactoryKey();
             Assert.Equal((1f, 2f, 3f, "V", "Blu", 20000d, true, false), (promoKey.BrandCode.Value, promoKey.ModelCode.Value, promoKey.VersionCode.Value, promoKey.VAC, promoKey.Colour, promoKey.SalePrice.Value, promoKey.OnPromotion, promoKey.HasDiscountOverride));
             Assert.False(plainKey.OnPromotion);
-            Assert.True(promoKey.Equals(plainKey));
+            Assert.False(promoKey.Equals(plainKey));
             Assert.False(plainKey.Equals(promoKey));
+            Assert.Equal(2, new[] { twin, car }.GroupBy(v => v.GetFactoryKey()).Count());
+            Assert.Equal(2, new[] { car, twin }.GroupBy(v => v.GetFactoryKey()).Count());
             twin.HasDiscountOverride = true;
             Assert.False(plainKey.Equals(twin.GetFactoryKey()));
             Assert.Equal(plainKey.GetHashCode(), promoKey.GetHashCode());

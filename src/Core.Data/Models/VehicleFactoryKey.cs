@@ -67,9 +67,9 @@ namespace Zalrador.Core.Data.Models
             VehicleFactoryKey other = obj as VehicleFactoryKey;
             if (other == null)
                 return false;
-            if (other.HasDiscountOverride)
+            if (this.HasDiscountOverride || other.HasDiscountOverride)
                 return false;
-            if (other.OnPromotion)
+            if (this.OnPromotion || other.OnPromotion)
                 return false;
 
             if (this.BrandCode == other.BrandCode && this.ModelCode == other.ModelCode && this.VersionCode == other.VersionCode && this.Colour == other.Colour && this.SalePrice == other.SalePrice)

@@ -69,6 +69,7 @@ namespace Zalrador.Core.Data.Providers
                 data.SizeKB = Image.Count() / 1024;
                 data.MimeType = mimetype;
                 data.ImageBlob.Image = Image;
+                data.ImageHash = Hash;
                 data.LastUpdate = DateTime.Now;
             }
 
