@@ -6,6 +6,7 @@ using System.Text;
 using Newtonsoft.Json;
 using Xunit;
 using Zalrador.Core.Data.DataDbContexts;
+using Zalrador.Core.Data.Interfaces;
 using Zalrador.Core.Data.Models;
 using Zalrador.Core.Data.Providers;
 
@@ -146,6 +147,29 @@ namespace Zalrador.Core.Data.Tests
                 provider.DeleteLead(processingNew.ID);
                 Assert.Null(provider.GetLead(processingNew.ID));
                 Assert.Equal(db.ConnectionString, provider.GetOriginalConnectionString());
+            }
+        }
+
+        private static void PagesFollowTheRequestDate(IFormLeadsProvider provider, Func<DateTime, DateTime, int, int, IList<FormLead>> getLeads)
+        {
+            DateTime now = DateTime.Now;
+            var newer = provider.InsertLead(Lead("{\"n\":1}", now.AddMinutes(-40)));
+            var older = provider.InsertLead(Lead("{\"n\":2}", now.AddHours(-3)));
+
+            Assert.Equal(older.ID, getLeads(now.AddDays(-1), now, 0, 1).Single().ID);
+            Assert.Equal(newer.ID, getLeads(now.AddDays(-1), now, 1, 1).Single().ID);
+        }
+
+        [Fact]
+        public void LeadPagesAreCutAfterOrderingByDate()
+        {
+            using (var ford = new TestDb())
+            using (var triumph = new TestDb())
+            {
+                var fordLeads = new FormLeadsProvider(ford.Create<FormLeadsDbContext>());
+                PagesFollowTheRequestDate(fordLeads, (from, to, skip, take) => fordLeads.GetLeads(from, to, skip: skip, take: take));
+                var triumphLeads = new FormLeadsTriumphProvider(triumph.Create<FormLeadsTriumphDbContext>());
+                PagesFollowTheRequestDate(triumphLeads, (from, to, skip, take) => triumphLeads.GetLeads(from, to, skip: skip, take: take));
             }
         }
 

@@ -145,6 +145,11 @@ namespace Zalrador.Core.Data.Tests
             public int count { get; set; }
         }
 
+        private class CallbackForm : ContactForm
+        {
+            public string phone;
+        }
+
         [Fact]
         public void SpamCheckerRejectsMarkupLinksAndForeignScripts()
         {
@@ -164,6 +169,12 @@ namespace Zalrador.Core.Data.Tests
             Assert.True(new SpamChecker(null, null, new List<char> { '@' }).IsValid(new ContactForm { email = "anna@example.com" }));
             Assert.False(((ValidationAttribute)new SpamChecker(null, null, new List<char> { '@' })).IsValid("<a>"));
             Assert.True(new SpamChecker().IsValid<ContactForm>(null));
+            Assert.False(new SpamChecker().IsValid("<b>offerta</b>"));
+            Assert.False(new SpamChecker().IsValid(new CallbackForm { message = "<b>offerta</b>" }));
+            Assert.False(new SpamChecker().IsValid(new CallbackForm { phone = "http://x" }));
+            var noSymbols = new SpamChecker(null, null, new List<char> { '<', '>', '@' });
+            Assert.True(noSymbols.IsValid(new ContactForm { email = "<anna@example.com>" }));
+            Assert.False(noSymbols.IsValid(new ContactForm { message = "ftp://x" }));
 
             ValidationAttribute custom = new SpamChecker("\\d{5}");
             Assert.False(custom.IsValid("CAP 20100"));

@@ -65,7 +65,7 @@ namespace Zalrador.Core.Data.ModelsValidationAttributes
                         this._badSymbols = this._badSymbols.Replace("^", "");
                     }
 
-                    this._regex = new Regex("[" + this._badSymbols + "]|" + this._defaultBadSequences);
+                    this._regex = new Regex((this._badSymbols.Length > 0 ? "[" + this._badSymbols + "]|" : "") + this._defaultBadSequences);
                 }
             }
         }
@@ -97,19 +97,25 @@ namespace Zalrador.Core.Data.ModelsValidationAttributes
         {
             this.BuildRegEx();
 
-            if (value == null)
+            if (value == null || value is String)
             {
-                return true;
+                return ((ValidationAttribute)this).IsValid(value);
+            }
+
+            var fields = new List<FieldInfo>();
+            for (Type type = value.GetType(); type != null; type = type.BaseType)
+            {
+                fields.AddRange(type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly));
             }
 
             if (this._ignoreFields == null || this._ignoreFields.Count() == 0)
             {
-                return !value.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Any(fieldInfo => fieldInfo.FieldType == typeof(String) && (fieldInfo.GetValue(value) as String) != null && this._regex.IsMatch(fieldInfo.GetValue(value) as String));
+                return !fields.Any(fieldInfo => fieldInfo.FieldType == typeof(String) && (fieldInfo.GetValue(value) as String) != null && this._regex.IsMatch(fieldInfo.GetValue(value) as String));
             }
             else
             {
                 bool ok = true;
-                foreach (var fieldInfo in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+                foreach (var fieldInfo in fields)
                 {
                     if (!this._ignoreFields.Any(el => fieldInfo.Name.Contains(el)))
                     {

@@ -15,7 +15,7 @@ namespace Zalrador.Core.Data.Providers
     {
         private FormLeadsTriumphDbContext _db;
 
-        static SHA256 _sha256 = SHA256.Create();
+        SHA256 _sha256 = SHA256.Create();
 
         public FormLeadsTriumphProvider(FormLeadsTriumphDbContext context)
         {
@@ -40,31 +40,34 @@ namespace Zalrador.Core.Data.Providers
             if (CategoryID > 0)
                 query = query.Where(lead => lead.CategoryID == CategoryID);
             query = query.Where(lead => lead.RequestDate >= from && lead.RequestDate <= to);
-            return query.Skip(skip).Take(take).OrderBy(l => l.RequestDate).ToList();
+            return query.OrderBy(l => l.RequestDate).Skip(skip).Take(take).ToList();
         }
 
         public void DeleteLead(int ID)
         {
-            _db.Remove(_db.FormLeads.FirstOrDefault(lead => lead.ID == ID));
-            _db.SaveChanges();
+            FormLead lead = _db.FormLeads.FirstOrDefault(l => l.ID == ID);
+            if (lead != null)
+            {
+                _db.Remove(lead);
+                _db.SaveChanges();
+            }
         }
 
         public IList<FormLead> GetUndeliveredLeads(int take = 50)
         {
             return _db.FormLeads.AsNoTracking()
                 .Where(lead => lead.DeliveryStatus == 0)
-                .Take(take)
-                .OrderBy(l => l.RequestDate).ToList();
+                .OrderBy(l => l.RequestDate)
+                .Take(take).ToList();
         }
 
         public IList<FormLead> GetProcessingLeadsOlderThan(int minutes = 30, int take = 50)
         {
+            DateTime olderThan = DateTime.Now.AddMinutes(-minutes);
             return _db.FormLeads.AsNoTracking()
-                .Where(lead => lead.DeliveryStatus == 3)
-                .Take(take)
-                .OrderBy(l => l.RequestDate).ToList()
-                .Where(lead => DateTime.Now.Subtract(lead.RequestDate).TotalMinutes >= minutes)
-                .ToList();
+                .Where(lead => lead.DeliveryStatus == 3 && lead.RequestDate <= olderThan)
+                .OrderBy(l => l.RequestDate)
+                .Take(take).ToList();
         }
 
         public int GetCountUndeliveredLeads()
