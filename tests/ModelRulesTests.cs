@@ -102,6 +102,9 @@ namespace Zalrador.Core.Data.Tests
             Assert.False(comparer.Equals(car, new Vehicle { BrandCode = 1, ModelCode = 2, VersionCode = 3, Colour = "Blu", SalePrice = 19000 }));
             Assert.False(comparer.Equals(car, null));
             Assert.Single(new[] { car, twin }.Distinct(comparer));
+            var otherVac = new Vehicle { BrandCode = 1, ModelCode = 2, VersionCode = 3, VAC = "W", Colour = "Blu", SalePrice = 20000 };
+            Assert.Single(new[] { twin, otherVac }.Distinct(comparer));
+            Assert.Single(new[] { twin, otherVac }.GroupBy(v => v.GetFactoryKey()));
 
             VehicleFactoryKey promoKey = car.GetFactoryKey();
             VehicleFactoryKey plainKey = twin.GetFactoryKey();

@@ -92,6 +92,7 @@ namespace Zalrador.Core.Data.Tests
 
             Assert.Empty(_provider.GetDistinct(9, out count, new CPWQuery { DistinctField = "nothing" }));
             Assert.Equal(0, count);
+            Assert.Empty(_provider.GetDistinct(9, out count, new CPWQuery { DistinctField = "description" }));
         }
 
         [Fact]
@@ -115,6 +116,9 @@ namespace Zalrador.Core.Data.Tests
             Assert.Equal(("1", "3"), (usage.Min, usage.Max));
 
             Assert.Equal("", _provider.GetMinMaxRange(9, new CPWQuery { DistinctField = "nothing" }).Min);
+            Assert.Equal("", _provider.GetMinMaxRange(9, new CPWQuery { DistinctField = "notes" }).Min);
+            MinMaxValue noBrand = _provider.GetMinMaxRange(9, new CPWQuery { DistinctField = "brand", Brand = "BMW" });
+            Assert.Equal(("", ""), (noBrand.Min, noBrand.Max));
             Assert.Equal("", _provider.GetMinMaxRange(9, null).Max);
         }
 

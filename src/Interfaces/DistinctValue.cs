@@ -6,7 +6,7 @@ namespace Zalrador.Core.Data.Interfaces
     {
         public string Field { get; set; }
 
-        public string Key => KeyObj.ToString();
+        public string Key => KeyObj?.ToString();
         [IgnoreDataMember]
         public object KeyObj { get; set; }
 

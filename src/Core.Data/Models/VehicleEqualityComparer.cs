@@ -35,7 +35,7 @@ namespace Zalrador.Core.Data.Models
             int hash = 17;
 
             hash = hash * 23 + 
-                (!string.IsNullOrEmpty(obj.VAC) ? obj.VAC.GetHashCode() : 0);
+                (obj.VersionCode.HasValue ? obj.VersionCode.Value.GetHashCode() : 0);
             hash = hash * 23 +
                 (!string.IsNullOrEmpty(obj.Colour) ? obj.Colour.GetHashCode() : 0);
             hash = hash * 23 +

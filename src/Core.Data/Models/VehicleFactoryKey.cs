@@ -49,7 +49,7 @@ namespace Zalrador.Core.Data.Models
             int hash = 17;
 
             hash = hash * 23 + 
-                (!string.IsNullOrEmpty(this.VAC) ? this.VAC.GetHashCode() : 0);
+                (this.VersionCode.HasValue ? this.VersionCode.Value.GetHashCode() : 0);
             hash = hash * 23 + 
                 (!string.IsNullOrEmpty(this.Colour) ? this.Colour.GetHashCode() : 0);
             hash = hash * 23 +

@@ -256,17 +256,17 @@ namespace Zalrador.Core.Data.Providers
                     default: break;
                 }
 
-                if (minMaxProp.PropertyType == typeof(string))
+                if (minMaxProp.PropertyType == typeof(string) && stringExpr != null)
                 {
                     var resultQuery = queryResult.Select(stringExpr);
                     return new MinMaxValue
                     {
                         Field = minMaxProp.Name,
-                        Min = resultQuery.Min().ToString(),
-                        Max = resultQuery.Max().ToString()
+                        Min = resultQuery.Min() ?? "",
+                        Max = resultQuery.Max() ?? ""
                     };
                 }
-                else if (minMaxProp.PropertyType == typeof(int?))
+                else if (minMaxProp.PropertyType == typeof(int?) && intExpr != null)
                 {
                     var resultQuery = queryResult.Select(intExpr);
                     return new MinMaxValue
@@ -276,7 +276,7 @@ namespace Zalrador.Core.Data.Providers
                         Max = resultQuery.Max().ToString()
                     };
                 }
-                else if (minMaxProp.PropertyType == typeof(double?))
+                else if (minMaxProp.PropertyType == typeof(double?) && doubleExpr != null)
                 {
                     var resultQuery = queryResult.Select(doubleExpr);
                     return new MinMaxValue
@@ -286,7 +286,7 @@ namespace Zalrador.Core.Data.Providers
                         Max = resultQuery.Max().ToString()
                     };
                 }
-                else if (minMaxProp.PropertyType == typeof(float?))
+                else if (minMaxProp.PropertyType == typeof(float?) && floatExpr != null)
                 {
                     var resultQuery = queryResult.Select(floatExpr);
                     return new MinMaxValue
@@ -357,7 +357,7 @@ namespace Zalrador.Core.Data.Providers
                     case "fuelcode": distinctFieldExpr = v => new DistinctValue { Field = "FuelCode", KeyObj = v.Fuel, Value = v.Fuel }; break;
                     case "transmissioncode": distinctFieldExpr = v => new DistinctValue { Field = "TransmissionCode", KeyObj = v.Transmission, Value = v.Transmission }; break;
                     case "usagetypecode": distinctFieldExpr = v => new DistinctValue { Field = "UsageTypeCode", KeyObj = v.UsageTypeCode, Value = v.MacroUsageCode }; break;
-                    default: break;
+                    default: return new List<DistinctValue>();
                 }
 
                 IQueryable<DistinctValue> distinctValues = queryResult.Select(distinctFieldExpr).Distinct();

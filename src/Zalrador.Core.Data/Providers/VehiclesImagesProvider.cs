@@ -16,7 +16,7 @@ namespace Zalrador.Core.Data.Providers
     {
         private ImagesDbContext _db;
         private string _connectionString; 
-        private static SHA256 _sha256 = SHA256.Create();
+        private SHA256 _sha256 = SHA256.Create();
         public VehiclesImagesProvider(Microsoft.Extensions.Options.IOptions<DataProvidersOptions> options, ImagesDbContext context)
         {
             _connectionString =options.Value.ImagesDataConnectionString;
