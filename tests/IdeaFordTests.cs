@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 using Xunit;
@@ -41,6 +42,11 @@ namespace Zalrador.Core.Data.Tests
             Assert.Equal(new[] { "Winter Pack", "Vernice" }, Values(xml, "descrizioneOptional"));
             Assert.Equal(new[] { "P", "1" }, Values(xml, "tipoOptional"));
             Assert.Empty(Values(xml, "annoUsato"));
+
+            var bare = new Vehicle { MacroUsageCode = "nuova" };
+            string bareXml = bare.FillIdeaFordRequest().ToEnvelope().ToXML();
+            Assert.Equal(new[] { ("0", "") }, new[] { (Values(bareXml, "prezzoVeicolo")[0], Values(bareXml, "codiceAlimentazione")[0]) });
+            Assert.Equal(0, bare.FillIdeaFordRateRequest().PrezzoVeicolo);
         }
 
         [Fact]
@@ -82,7 +88,7 @@ namespace Zalrador.Core.Data.Tests
 <codiceErrore>0</codiceErrore><descrErrore>OK</descrErrore><numRate xmlns=""http://schemas.xmlsoap.org/soap/encoding/"">{0}</numRate></response></IdeafordstockdurateResponse></ns:IdeafordstockdurateRequestResponse>
 </soapenv:Body></soapenv:Envelope>";
 
-        private static string Item(int months, int min, int def, int max)
+        private static string Item(int months, int min, double def, int max)
         {
             return $"<item><durata>{months}</durata><importoAnticipoMin>{min}</importoAnticipoMin><importoAnticipoDef>{def}</importoAnticipoDef><importoAnticipoMax>{max}</importoAnticipoMax></item>";
         }
@@ -119,6 +125,22 @@ namespace Zalrador.Core.Data.Tests
             Assert.Empty(missing.InfoRate);
             Assert.Equal(1, "{}".ParseJSON<Zalrador.Core.Data.IdeaFordModels.JSON.EnvelopeRateJsonRoot>().ToIdeaFordRateResponse().CodiceErrore);
             Assert.Equal("", "".ConvertXMLToJSON());
+
+            string refused = Durations.Replace("<codiceErrore>0</codiceErrore><descrErrore>OK</descrErrore>", "<codiceErrore>3</codiceErrore><descrErrore>Non finanziabile</descrErrore>").Replace("<numRate xmlns=\"http://schemas.xmlsoap.org/soap/encoding/\">{0}</numRate>", "");
+            IdeaFordRateResponse refusedJson = refused.ConvertXMLToJSON().ParseJSON<Zalrador.Core.Data.IdeaFordModels.JSON.EnvelopeRateJsonRoot>().ToIdeaFordRateResponse();
+            Assert.Equal((3, "Non finanziabile", 0), (refusedJson.CodiceErrore, refusedJson.DescrizioneErrore, refusedJson.InfoRate.Count));
+
+            string decimals = string.Format(Durations, Item(48, 0, 1500.5, 9000)).ConvertXMLToJSON();
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("it-IT");
+            try
+            {
+                Assert.Equal(1500.5, decimals.ParseJSON<Zalrador.Core.Data.IdeaFordModels.JSON.EnvelopeRateJsonRoot>().ToIdeaFordRateResponse().InfoRate.Single().ImportoAnticipoDefault);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }

@@ -721,7 +721,7 @@ namespace Zalrador.Core.Data.Models
             result.DataListino = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
             result.DescrizioneVeicolo = Description;
             result.CodiceAlimentazione = DeterminaCodiceAlimentazione();
-            result.PrezzoVeicolo = MacroUsageCode == "nuova" ? RetailPrice.Value : SalePrice.Value;
+            result.PrezzoVeicolo = MacroUsageCode == "nuova" ? RetailPrice.GetValueOrDefault() : SalePrice.GetValueOrDefault();
             result.TipoPrezzo = IdeaFordTipoPrezzoEnum.IvaInclusa;
             result.Sconto = TotalDiscount;
             if (MacroUsageCode == "usata")
@@ -783,7 +783,7 @@ namespace Zalrador.Core.Data.Models
             result.DataListino = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
             result.DescrizioneVeicolo = Description;
             result.CodiceAlimentazione = DeterminaCodiceAlimentazione();
-            result.PrezzoVeicolo = MacroUsageCode == "nuova" ? RetailPrice.Value : SalePrice.Value;
+            result.PrezzoVeicolo = MacroUsageCode == "nuova" ? RetailPrice.GetValueOrDefault() : SalePrice.GetValueOrDefault();
             result.TipoPrezzo = IdeaFordTipoPrezzoEnum.IvaInclusa;
             result.Sconto = TotalDiscount;
             result.NumeroRate = numeroRate;
@@ -830,7 +830,7 @@ namespace Zalrador.Core.Data.Models
         public string DeterminaCodiceAlimentazione()
         {
             var codAlimentazione = String.Empty;
-            var alimentazione = this.FuelCode.ToUpper();
+            var alimentazione = (this.FuelCode ?? "").ToUpper();
             if (!string.IsNullOrEmpty(HybridCode))
             {
                 var tipoAlimentazione = HybridCode.ToUpper();

@@ -1,5 +1,6 @@
 using Zalrador.Core.Data.IdeaFordModels.JSON;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace Zalrador.Core.Data.IdeaFordModels
@@ -80,6 +81,11 @@ namespace Zalrador.Core.Data.IdeaFordModels
                 {
                     r.GaranzieAssicurativeIncluse = res.garanzieAssicurativeIncluse.Split(new[] { '|' }, System.StringSplitOptions.RemoveEmptyEntries).ToList();
                 }
+            }
+            else
+            {
+                r.CodiceErrore = 1;
+                r.DescrizioneErrore = "Dati mancanti";
             }
 
 
@@ -179,14 +185,14 @@ namespace Zalrador.Core.Data.IdeaFordModels
 
                 r.InfoRate = new List<InfoRate>();
 
-                foreach (var x in res.numRate.item)
+                foreach (var x in res.numRate?.item ?? new List<JSON.IdeafordstockdurateResponseResponseNumRateItem>())
                 {
                     r.InfoRate.Add(new InfoRate
                     {
                         Durata = int.Parse(x.durata),
-                        ImportoAnticipoMin = double.Parse(x.importoAnticipoMin),
-                        ImportoAnticipoMax = double.Parse(x.importoAnticipoMax),
-                        ImportoAnticipoDefault = double.Parse(x.importoAnticipoDef)
+                        ImportoAnticipoMin = double.Parse(x.importoAnticipoMin, CultureInfo.InvariantCulture),
+                        ImportoAnticipoMax = double.Parse(x.importoAnticipoMax, CultureInfo.InvariantCulture),
+                        ImportoAnticipoDefault = double.Parse(x.importoAnticipoDef, CultureInfo.InvariantCulture)
                     });
                 }
 
