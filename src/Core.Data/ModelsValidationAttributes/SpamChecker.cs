@@ -95,12 +95,12 @@ namespace Zalrador.Core.Data.ModelsValidationAttributes
         /// <returns>Bool</returns>
         public bool IsValid<T>(T value)
         {
-            this.BuildRegEx();
-
             if (value == null || value is String)
             {
                 return ((ValidationAttribute)this).IsValid(value);
             }
+
+            this.BuildRegEx();
 
             var fields = new List<FieldInfo>();
             for (Type type = value.GetType(); type != null; type = type.BaseType)
