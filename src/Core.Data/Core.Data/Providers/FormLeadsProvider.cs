@@ -56,7 +56,7 @@ namespace Zalrador.Core.Data.Providers
         public IList<FormLead> GetUndeliveredLeads(int take = 50)
         {
             return _db.FormLeads.AsNoTracking()
-                .Where(lead => lead.DeliveryStatus == 0)
+                .Where(lead => lead.DeliveryStatus == (int)FormLeadDeliveryStatus.Undelivered)
                 .OrderBy(l => l.RequestDate)
                 .Take(take).ToList();
         }
@@ -65,7 +65,7 @@ namespace Zalrador.Core.Data.Providers
         {
             DateTime olderThan = DateTime.Now.AddMinutes(-minutes);
             return _db.FormLeads.AsNoTracking()
-                .Where(lead => lead.DeliveryStatus == 3 && lead.RequestDate <= olderThan)
+                .Where(lead => lead.DeliveryStatus == (int)FormLeadDeliveryStatus.Processing && lead.RequestDate <= olderThan)
                 .OrderBy(l => l.RequestDate)
                 .Take(take).ToList();
         }
@@ -73,7 +73,7 @@ namespace Zalrador.Core.Data.Providers
         public int GetCountUndeliveredLeads()
         {
             return _db.FormLeads.AsNoTracking()
-                .Where(lead => lead.DeliveryStatus == 0).Count();
+                .Where(lead => lead.DeliveryStatus == (int)FormLeadDeliveryStatus.Undelivered).Count();
         }
 
         public FormLead InsertLead(FormLead lead)
@@ -94,9 +94,9 @@ namespace Zalrador.Core.Data.Providers
                 && fl.CategoryID == lead.CategoryID
                 && fl.Sender == lead.Sender
                 && fl.ContentDataHash == hash
-                && (fl.DeliveryStatus == 0
-                    || fl.DeliveryStatus == 3
-                    || fl.DeliveryStatus == 1));
+                && (fl.DeliveryStatus == (int)FormLeadDeliveryStatus.Undelivered
+                    || fl.DeliveryStatus == (int)FormLeadDeliveryStatus.Processing
+                    || fl.DeliveryStatus == (int)FormLeadDeliveryStatus.Delivered));
             var q2 = q.Select(fl => new { fl.RequestDate, fl.ID })
                 .OrderByDescending(v => v.RequestDate)
                 .ToList();
@@ -107,16 +107,16 @@ namespace Zalrador.Core.Data.Providers
             else
             {
                 lead.ContentDataHash = hash;
-                lead.DeliveryStatus = 2;
+                lead.DeliveryStatus = (int)FormLeadDeliveryStatus.PermanentFailure;
                 lead.DeliveryError = string.Format("Duplicate of {0}", q2.First().ID);
             }
 
-            if (lead.DeliveryStatus != 2)
+            if (lead.DeliveryStatus != (int)FormLeadDeliveryStatus.PermanentFailure)
             {
                 SpamChecker spamChecker = new SpamChecker(null, new List<string>(new string[] { "url_referrer", "email" }), null);
                 if (!spamChecker.IsValid<FormLeadContentData>(data)) // se è spam
                 {
-                    lead.DeliveryStatus = 2; //non lo inviamo al leap
+                    lead.DeliveryStatus = (int)FormLeadDeliveryStatus.PermanentFailure; //non lo inviamo al leap
                     lead.DeliveryError = "Marked as spam";
                 }
             }

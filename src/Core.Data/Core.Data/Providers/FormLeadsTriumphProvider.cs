@@ -56,7 +56,7 @@ namespace Zalrador.Core.Data.Providers
         public IList<FormLead> GetUndeliveredLeads(int take = 50)
         {
             return _db.FormLeads.AsNoTracking()
-                .Where(lead => lead.DeliveryStatus == 0)
+                .Where(lead => lead.DeliveryStatus == (int)FormLeadDeliveryStatus.Undelivered)
                 .OrderBy(l => l.RequestDate)
                 .Take(take).ToList();
         }
@@ -65,7 +65,7 @@ namespace Zalrador.Core.Data.Providers
         {
             DateTime olderThan = DateTime.Now.AddMinutes(-minutes);
             return _db.FormLeads.AsNoTracking()
-                .Where(lead => lead.DeliveryStatus == 3 && lead.RequestDate <= olderThan)
+                .Where(lead => lead.DeliveryStatus == (int)FormLeadDeliveryStatus.Processing && lead.RequestDate <= olderThan)
                 .OrderBy(l => l.RequestDate)
                 .Take(take).ToList();
         }
@@ -73,7 +73,7 @@ namespace Zalrador.Core.Data.Providers
         public int GetCountUndeliveredLeads()
         {
             return _db.FormLeads.AsNoTracking()
-                .Where(lead => lead.DeliveryStatus == 0).Count();
+                .Where(lead => lead.DeliveryStatus == (int)FormLeadDeliveryStatus.Undelivered).Count();
         }
 
         public FormLead InsertLead(FormLead lead)
