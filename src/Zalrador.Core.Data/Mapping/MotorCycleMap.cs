@@ -79,7 +79,7 @@ namespace Zalrador.Core.Data.Mapping {
 				.HasConversion(
 					v => (int) v,
 					v =>
-						(v == 0 || v == 5)
+						(v == (int) State.Published || v == (int) State.Booked)
 							? State.Unknown
 							: (State) v);
 			builder.Property(mc => mc.CanBeOrdered).HasColumnName("InOrdine");
