@@ -370,7 +370,7 @@ namespace Zalrador.Core.Data.Models
             get
             {
                 var days = ExpectedArrivalDateInDays;
-                return days == null ? null : (double?)Math.Round(days.Value / 7, MidpointRounding.AwayFromZero);
+                return days == null ? null : Math.Round(days.Value / 7, MidpointRounding.AwayFromZero);
             }
         }
 
@@ -728,11 +728,9 @@ namespace Zalrador.Core.Data.Models
             {
                 if (RegistrationYear.HasValue)
                 {
-                    var d = string.Empty;
                     int year = (int)RegistrationYear.Value;
                     if (year < 100) year += 2000;
-                    d = year.ToString();
-                    result.annoUsato = d;
+                    result.annoUsato = year.ToString();
                 }
                 if (RegistrationMonth.HasValue)
                 {
@@ -792,11 +790,9 @@ namespace Zalrador.Core.Data.Models
             {
                 if (RegistrationYear.HasValue)
                 {
-                    var d = string.Empty;
                     int year = (int)RegistrationYear.Value;
                     if (year < 100) year += 2000;
-                    d = year.ToString();
-                    result.annoUsato = d;
+                    result.annoUsato = year.ToString();
                 }
                 if (RegistrationMonth.HasValue)
                 {
