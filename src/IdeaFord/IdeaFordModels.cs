@@ -411,8 +411,8 @@ namespace Zalrador.Core.Data.IdeaFordModels
 
         public static string ToXML<T>(this T @this) where T : class {
             var ms = new MemoryStream();
-            var tr = XmlWriter.Create(ms);
-            new XmlSerializer(typeof(T)).Serialize(tr, @this);
+            var writer = XmlWriter.Create(ms);
+            new XmlSerializer(typeof(T)).Serialize(writer, @this);
             ms.Position = 0;
             return (new StreamReader(ms)).ReadToEnd();
         }
@@ -456,8 +456,8 @@ namespace Zalrador.Core.Data.IdeaFordModels
                         XmlWriterSettings settings = new XmlWriterSettings();
                         settings.OmitXmlDeclaration = true;
                         settings.Indent = false;
-                        using (var fs = XmlWriter.Create(ms, settings)) {
-                            doc.WriteTo(fs);
+                        using (var writer = XmlWriter.Create(ms, settings)) {
+                            doc.WriteTo(writer);
                         }
                         ms.Seek(0, SeekOrigin.Begin);
                         doc = System.Xml.Linq.XDocument.Parse(new StreamReader(ms).ReadToEnd());
