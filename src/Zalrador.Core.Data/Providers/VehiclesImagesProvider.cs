@@ -117,7 +117,7 @@ namespace Zalrador.Core.Data.Providers
                     con.Close();
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 if (con != null && con.State == System.Data.ConnectionState.Open) con.Close();
             }
@@ -178,7 +178,7 @@ namespace Zalrador.Core.Data.Providers
                     con.Close();
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 if (con != null && con.State == System.Data.ConnectionState.Open) con.Close();
             }
@@ -206,7 +206,7 @@ namespace Zalrador.Core.Data.Providers
                     con.Close();
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 if (con != null && con.State == System.Data.ConnectionState.Open) con.Close();
             }
